@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class RewardedItem : MonoBehaviour {
+
+	[Tooltip("How much health will be recovery")] public float value;
+	public GameObject achievementEffect;
+
+	void OnTriggerEnter (Collider other)
+	{
+		if (other.gameObject.tag.Equals("Player")) {
+		}
+	}
+}
