@@ -70,7 +70,7 @@ public class HitTriggerScript : MonoBehaviour
        /// <summary>
        /// Sets every hitbox enabled flag to false.
        /// </summary>
-       public void EnableAll(){
+       public void DisableAll(){
             rightHand.hitBox.enabled = false;
             leftHand.hitBox.enabled = false;
             rightLeg.hitBox.enabled = false;
@@ -80,7 +80,7 @@ public class HitTriggerScript : MonoBehaviour
         /// <summary>
         /// Sets every hitbox enabled flag to true.
         /// </summary>
-        public void DisableAll(){
+        public void EnableAll(){
             rightHand.hitBox.enabled = true;
             leftHand.hitBox.enabled = true;
             rightLeg.hitBox.enabled = true;

@@ -130,7 +130,7 @@ public class LevelSelectionManager : MonoBehaviour
 			
 			AdsManager.Instance.HideBanner ();
 		}
-
+		SceneManager.LoadSceneAsync (4);
 	}
 
 	/// <summary>

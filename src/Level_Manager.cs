@@ -177,6 +177,7 @@ public class Level_Manager : MonoBehaviour
     }
     void Load_CanvasPrefabs()
     {
+        _hitpoint_Canvas = hitpoint_Canvas;
     }
 
     public void LevelEnd(int Score, bool complete, int failScenerio)

@@ -335,6 +335,7 @@ public class MainMenuManager : MonoBehaviour
 
 	void LoadGamePlay ()
 	{
+		SceneManager.LoadSceneAsync (4);
 	}
 
 	public void Continue ()

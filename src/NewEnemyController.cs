@@ -67,6 +67,7 @@ public class NewEnemyController : MonoBehaviour {
         }
 
         if (setTarget) {
+            agent.SetDestination(navigationTarget.position);
         } 
 
 

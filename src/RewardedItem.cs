@@ -8,6 +8,9 @@ public class RewardedItem : MonoBehaviour {
 	void OnTriggerEnter (Collider other)
 	{
 		if (other.gameObject.tag.Equals("Player")) {
+			other.GetComponent<FPSPlayer> ().HealPlayer (value, false);
+			Instantiate (achievementEffect, transform.position, transform.rotation);
+			Destroy (gameObject);
 		}
 	}
 }

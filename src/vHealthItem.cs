@@ -1,5 +1,6 @@
 using UnityEngine;
 using Invector.CharacterController;
+using Invector.vCharacterController;
 
 public class vHealthItem : vTriggerGenericAction
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Serializable, so the four clips show and save in the inspector.
 /// </summary>
 [System.Serializable]
-public class AnimationClips1 {
+public class AnimationClips {
 
     public AnimationClip introClip;
     public AnimationClip attackClip;

@@ -1,0 +1,15 @@
+// Stand-in for Standard Assets' cross-platform input button (not its code): keeps whether the
+// on-screen button is held down.
+using UnityEngine;
+
+namespace UnityStandardAssets.CrossPlatformInput
+{
+    public class ButtonHandler : MonoBehaviour
+    {
+        public string Name;
+        public bool isDown;
+
+        public void SetDownState() => isDown = true;
+        public void SetUpState() => isDown = false;
+    }
+}

@@ -1,0 +1,28 @@
+// Stand-in for Unity's UI components (not Unity's code): they hold what the game shows.
+namespace UnityEngine.UI
+{
+    public class Graphic : Behaviour
+    {
+        public Color color = Color.white;
+    }
+    public class Text : Graphic
+    {
+        public string text = "";
+    }
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+    }
+    public class RawImage : Graphic
+    {
+        public Texture texture;
+    }
+    public class Button : Behaviour { }
+
+    public class Slider : Behaviour
+    {
+        public float minValue = 0, maxValue = 1;
+        float current;
+        public float value { get => current; set => current = Mathf.Clamp(value, minValue, maxValue); }
+    }
+}
