@@ -22,13 +22,13 @@ public class EnemySight : MonoBehaviour
 
     vThirdPersonController playerController;
     FPSPlayer playerControllerFPS;
-    EnemyController zombieController;
+    vCharacter zombieController;
     bool activeZombie;
 
     void Awake()
     {
         if(!zombieController) {
-                    zombieController = this.GetComponent<EnemyController>() as EnemyController;
+                    zombieController = this.GetComponent<vCharacter>() as vCharacter;
         }
 
         // Falls back to the shared player reference when none is assigned in the inspector.

@@ -24,6 +24,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static bool building;
         static int? pendingScene;
+        static Dictionary<FieldInfo, object> initial;
 
         /// <summary>Everything the game logged, in order: Debug output, sounds, scene loads, URLs.</summary>
         public static List<string> Lines = new List<string>();
@@ -87,7 +88,8 @@ namespace UnityEngine
             for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / FrameLength)); i++) Frame();
         }
 
-        public static void Frame()
+        /// <summary>Runs one frame; true when a scene was loaded at its end.</summary>
+        public static bool Frame()
         {
             frame++;
             Time.deltaTime = FrameLength * Time.timeScale;
@@ -113,7 +115,10 @@ namespace UnityEngine
             destroyQueue.Clear();
             Input.keys.Clear();
             Input.touchCount = 0;
-            if (pendingScene is int next) { pendingScene = null; Load(next); }
+            if (!(pendingScene is int next)) return false;
+            pendingScene = null;
+            Load(next);
+            return true;
         }
 
         static bool Running(Behaviour b) => b && b.enabled && b.gameObject.activeInHierarchy;
@@ -214,22 +219,24 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A fresh start of the app: no objects, engine state at its defaults, and every static of the
-        /// game's own classes back at its initial value. Registered scenes stay.
+        /// A fresh start of the app: no objects, and every static (the engine's settings, prefs and
+        /// input, and the game's own) back at the value it had before the first run. Scenes stay.
         /// </summary>
         public static void Reset()
         {
             foreach (var go in Live()) go.destroyed = true;
             objects.Clear(); destroyQueue.Clear(); invokes.Clear(); coroutines.Clear(); Lines.Clear();
             pendingScene = null; QuitRequested = false; ActiveScene = default; frame = 0;
-            foreach (var type in typeof(Host).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && t != typeof(Host)
-                         && (t.Namespace == null || t.Namespace.StartsWith("UnityEngine"))))
+            initial ??= typeof(Host).Assembly.GetTypes()
+                .Where(t => t != typeof(Host) && !t.IsGenericTypeDefinition && !t.Name.StartsWith("<"))
+                .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
+            foreach (var (field, value) in initial)
             {
-                foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-                             .Where(f => !f.IsLiteral && !f.IsInitOnly))
-                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                type.TypeInitializer?.Invoke(null, null);
+                field.SetValue(null, value);
+                value?.GetType().GetMethod("Clear", Type.EmptyTypes)?.Invoke(value, null);
             }
+            Random.InitState(1);
         }
     }
 }
