@@ -346,16 +346,16 @@ public static class Scenes
         enemy.Add<AudioSource>();
         enemy.Add<CapsuleCollider>();
         enemy.Add<EnemySight>(s => { s.sightParam = k.sight; s.isFPS = true; s.player = k.player; });
-        BodyCollider Hitbox(string limb, Vector3 offset)
+        BodyCollider Hitbox(string limb, float x, float y, float reach)
         {
-            var box = Obj(limb, enemy, at: at + offset);
+            var box = Obj(limb, enemy, at: at + new Vector3(x, y, -reach));
             box.Add<HitTriggerScript>();
-            return new BodyCollider { hitBox = box.Add<Collider>(h => { h.isTrigger = true; h.radius = 0.3f; }) };
+            return new BodyCollider { hitBox = box.Add<Collider>(h => { h.isTrigger = true; h.radius = y / 2; }) };
         }
         var limbs = new BodyDamageColliders
         {
-            rightHand = Hitbox("RightHand", new Vector3(0.4f, 1, -0.6f)), leftHand = Hitbox("LeftHand", new Vector3(-0.4f, 1, -0.6f)),
-            rightLeg = Hitbox("RightLeg", new Vector3(0.2f, 0.3f, -0.3f)), leftLeg = Hitbox("LeftLeg", new Vector3(-0.2f, 0.3f, -0.3f))
+            rightHand = Hitbox("RightHand", 0.4f, 1, 0.8f), leftHand = Hitbox("LeftHand", -0.4f, 1, 0.8f),
+            rightLeg = Hitbox("RightLeg", 0.2f, 0.6f, 0.4f), leftLeg = Hitbox("LeftLeg", -0.2f, 0.6f, 0.4f)
         };
         var damage = new vDamage { damageValue = 10 };
         var shout = Asset<Enemy_Shout>(name + "Shout", s => s._roarSounds = sounds);

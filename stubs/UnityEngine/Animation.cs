@@ -142,19 +142,19 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop, playOnAwake;
         public float volume = 1, pitch = 1;
-        bool playing;
+        AudioClip playing;
         float played;
 
-        public bool isPlaying => playing && clip && (loop || played < clip.length);
+        public bool isPlaying => playing && (loop || played < playing.length);
 
         public void Play()
         {
             if (!clip) return;
-            playing = true;
+            playing = clip;
             played = 0;
             Host.Log("Sound: " + clip.name);
         }
-        public void Stop() => playing = false;
+        public void Stop() => playing = null;
         public void PlayOneShot(AudioClip oneShot) { if (oneShot) Host.Log("Sound: " + oneShot.name); }
 
         void OnEnable() { if (playOnAwake) Play(); }

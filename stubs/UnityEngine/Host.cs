@@ -12,6 +12,8 @@ namespace UnityEngine
     {
         /// <summary>Every frame lasts this long in game time (scaled by Time.timeScale), so runs repeat.</summary>
         public const float FrameLength = 1f / 30f;
+        /// <summary>Timers due within this much of now are due: summed frame lengths drift in float.</summary>
+        internal const float Epsilon = 1e-3f;
 
         internal class Invocation { public MonoBehaviour owner; public string method; public float due, rate; }
 
@@ -98,7 +100,7 @@ namespace UnityEngine
             foreach (var b in behaviours.Where(b => !b.started && Running(b))) { b.started = true; Call(b, "Start"); }
             Physics.Step();
             foreach (var b in behaviours.Where(b => b.started && Running(b))) Call(b, "Update");
-            foreach (var i in invokes.Where(i => i.due <= Time.time).ToList())
+            foreach (var i in invokes.Where(i => i.due <= Time.time + Epsilon).ToList())
             {
                 if (i.rate < 0) invokes.Remove(i); else i.due += Math.Max(i.rate, FrameLength);
                 if (i.owner) Call(i.owner, i.method);

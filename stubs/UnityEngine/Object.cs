@@ -241,7 +241,7 @@ namespace UnityEngine
         float resumeTime;
         Coroutine inner;
 
-        internal bool Ready => Host.frame > resumeFrame && Time.time >= resumeTime && (inner == null || inner.done);
+        internal bool Ready => Host.frame > resumeFrame && Time.time + Host.Epsilon >= resumeTime && (inner == null || inner.done);
 
         internal void Step()
         {

@@ -1,0 +1,104 @@
+using System.Linq;
+using UltimateSurvival.GUISystem;
+using UnityEngine;
+using Xunit;
+using static Play;
+
+public class EnemyTests
+{
+    [Fact]
+    public void ZombieWalksEatsSpotsRoarsChasesAttacksReactsAndDies()
+    {
+        WaveOne(1);
+        var z = Get<EnemyController>("Zombie11");
+        var marker = Host.Live().Select(g => g.GetComponent<DamageGUI>()).First(m => m && m.Enemy == z.gameObject);
+        Assert.Equal(EnemyState.walk, z.enemyState);
+        Assert.True(Until(() => z.enemyState == EnemyState.eat) && Until(() => Logged("zombie_eat")));
+        Do("move Player 0 0 12");
+        Assert.True(Until(() => z.enemyState == EnemyState.shout));
+        Assert.True(Until(() => z.Roared));
+        Assert.True(Until(() => z.enemyState == EnemyState.follow));
+        Assert.True(Until(() => z.enemyState == EnemyState.attack) && Until(() => Get<FPSPlayer>("Player").hitPoints < 100, 1));
+        Assert.InRange(marker.bearing, -30, 0);
+        Do("move Player 0 0 0", "hit Zombie11 40");
+        Assert.True(z.isHit && z.transform.Cast<Transform>().Any(t => t.name == "Blood"));
+        Do("hit Zombie11 60");
+        Assert.Equal(EnemyState.dead, z.enemyState);
+        Assert.True(On("Antidote") && !On("BloodPool"));
+        Do("wait 0.9");
+        Assert.True(On("BloodPool") && z);
+        Do("wait 4.2");
+        Assert.False(z || marker);
+        Assert.Equal(2, ObjectivesManager.objectiveCounter);
+    }
+
+    [Fact]
+    public void BackUpEnemyRunsTheSameLoopInItsOwnVariant()
+    {
+        Level(1);
+        Step(6);
+        var b = Get<EnemyControllerBackUp>("Brute32");
+        Assert.True(Until(() => b.enemyState == EnemyState.eat));
+        Do("move Player 4 0 20");
+        Assert.True(Until(() => b.Roared));
+        Assert.True(Until(() => b.enemyState == EnemyState.idle));
+        Do("move Player 4 0 24");
+        Assert.True(Until(() => b.enemyState == EnemyState.attack) && Until(() => Get<FPSPlayer>("Player").hitPoints < 100, 2));
+        Do("hit Zombie31 100", "hit Brute32 100");
+        Assert.Equal((EnemyState.dead, 7), (b.enemyState, ObjectivesManager.objectiveCounter));
+        Do("wait 2.4");
+        Assert.False(b);
+    }
+
+    [Fact]
+    public void ScriptedDinoIntroAttacksLeavesForItsTargetAndGoes()
+    {
+        Level(2);
+        Step(11);
+        var dino = Get("ScriptedDino");
+        Do("wait 0.1");
+        Assert.True(Logged("Sound: dino_intro"));
+        Do("wait 5");
+        Assert.True(dino.GetComponent<Animator>().GetBool("Attack") && Logged("Sound: dino_attack"));
+        Do("wait 1");
+        Assert.True(Logged("SendMessage TakeDamage"));
+        Do("wait 15");
+        float x = dino.transform.position.x;
+        Do("wait 1");
+        Assert.True(dino.GetComponent<Animator>().GetBool("Outro") && dino.transform.position.x > x + 3);
+        Do("wait 4");
+        Assert.False(dino);
+    }
+
+    [Fact]
+    public void ScriptedDinoDiesOnceWithAParticle()
+    {
+        Level(2);
+        Step(11);
+        Do("hit ScriptedDino 10", "hit ScriptedDino 10");
+        Assert.True(On("DinoBlood1") || On("DinoBlood2"));
+        Assert.Single(Host.Lines, l => l == "Sound: dino_death");
+        Do("wait 5");
+        Assert.False(On("ScriptedDino"));
+    }
+
+    [Fact]
+    public void SightNeedsRangeViewConeClearRayAndTag()
+    {
+        Level(1);
+        Step(2);
+        var sight = Get<EnemySight>("Zombie11");
+        Do("wait 4", "move Player -4 0 7", "wait 1.1");
+        Assert.False(sight.inRange || sight.playerInSight);
+        Do("move Player -4 0 40", "wait 1.1");
+        Assert.True(sight.inRange);
+        Assert.False(sight.playerInSight);
+        sight.sightParam = Object.Instantiate(sight.sightParam);
+        sight.sightParam.tagsToDetect = new[] { "Enemy" };
+        Do("move Player -4 0 12", "wait 1.1");
+        Assert.False(sight.playerInSight);
+        sight.sightParam.tagsToDetect = new[] { "Player" };
+        Do("wait 1.1");
+        Assert.True(sight.playerInSight);
+    }
+}
