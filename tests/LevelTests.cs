@@ -56,7 +56,7 @@ public class LevelTests
     {
         WaveOne(5);
         GameConstants.rateUsPanelShowed = true;
-        PlayerPrefs.SetInt("CompletedLevels", 5);
+        PlayerPrefs.SetInt("CompletedLevels", 9);
         var waves = new[] { ("Zombie11", "Zombie12"), ("Zombie21", "Raptor22"), ("Zombie31", "Zombie32"), ("Zombie41", "Raptor42") };
         foreach (var (a, b) in waves.Take(3)) Do($"hit {a} 100", $"hit {b} 100", "wait 5.1");
         Assert.Equal(("Wave 4!", 8), (Text("WaveText"), ObjectivesManager.objectiveCounter));
@@ -68,16 +68,16 @@ public class LevelTests
         Do("hit Zombie51 100", "hit Brute52 100", "wait 4.1");
         Assert.True(On("NextLevelImage"));
         Assert.False(On("LevelCompletePanel") || On("RateUsPanel"));
-        Assert.Equal(5, PlayerPrefs.GetInt("CompletedLevels"));
+        Assert.Equal(9, PlayerPrefs.GetInt("CompletedLevels"));
     }
 
     [Fact]
     public void DestinationCountsOncePer3sAndObjectButtonsOncePerActivation()
     {
         Level(0);
-        Do("move Player 0 0 -40", "move Player 0 0 0", "move Player 0 0 -40");
+        Do("move Player 0 0 -40", "move Player 0 0 0", "wait 2.5", "move Player 0 0 -40");
         Assert.Equal(1, ObjectivesManager.objectiveCounter);
-        Do("move Player 0 0 0", "wait 3", "move Player 0 0 -40");
+        Do("move Player 0 0 0", "wait 0.5", "move Player 0 0 -40");
         Assert.Equal(2, ObjectivesManager.objectiveCounter);
         Do("move Player 0 0 -60");
         Assert.Equal(3, ObjectivesManager.objectiveCounter);
