@@ -16,7 +16,7 @@ public class FPSPlayer : MonoBehaviour
     public void ApplyDamage(float damage, Transform attacker = null, bool isMeleeDamage = false)
     {
         if (hitPoints <= 0) return;
-        hitPoints -= damage;
+        hitPoints = Mathf.Clamp(hitPoints - damage, 0, maxHitPoints);
         Debug.Log("Player health: " + hitPoints);
         if (hitPoints <= 0)
         {

@@ -172,12 +172,6 @@ public class MenuTests
         Assert.Equal(2, Scene);
         Do("load 3", "click LevelSelectionManager BackToMainMenu");
         Assert.Equal(2, Scene);
-    }
-
-    [Fact]
-    public void AllFiveLevelsUnlockAtFive()
-    {
-        Start("3");
         PlayerPrefs.SetInt("CompletedLevels", 5);
         Do("load 3");
         Assert.Equal(new[] { true, true, true, true, true }, new[] { 1, 2, 3, 4, 5 }.Select(i => On("Unlocked" + i)));
