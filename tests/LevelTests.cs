@@ -107,7 +107,7 @@ public class LevelTests
     public void FirstDeathOffersReviveAndTheSecondFailsTheLevel()
     {
         WaveOne(1);
-        Do("move Player 3 0 3", "hit Player 100");
+        Do("move Player 3 0 3", "hit Player 30", "hit Player 100");
         Assert.Equal(0, Time.timeScale);
         Assert.True(On("GameOverPanel"));
         Assert.False(On("HUD") || On("PauseButton"));

@@ -42,7 +42,7 @@ namespace UnityEngine
             var source = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<Object, Object>();
             var copy = CloneTree(source, map);
-            copy.transform.SetParent(parent);
+            copy.transform.SetParent(parent, false);
             if (position.HasValue) { copy.transform.position = position.Value; copy.transform.rotation = rotation.Value; }
             foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
                 CopyFields(pair.Key, pair.Value, map);
