@@ -88,7 +88,7 @@ public static class Scenes
             m.optionsPanel = options;
             m.qualityTicks = Enumerable.Range(0, 3).Select(i => Icon("QualityTick" + i, options, false)).ToArray();
             m.qualityReference = Enumerable.Range(0, 3)
-                .Select(i => Obj("QualityPreview" + i, options).Add<RawImage>(r => { r.enabled = false; r.texture = Blank; })).ToArray();
+                .Select(i => Obj("QualityPreview" + i, options).Add<RawImage>(r => r.enabled = false)).ToArray();
             m.resoltionTicks = Enumerable.Range(0, 3).Select(i => Icon("ResolutionTick" + i, options, false)).ToArray();
             m.removeAdsButton = Obj("RemoveAdsButton", canvas);
             m.buttonClick = Source(Obj("ButtonClick"), Clip("button_click", 0.2f));
@@ -242,7 +242,7 @@ public static class Scenes
         var punch = Obj("PunchControls", controls.controls, false);
         Obj("C_Manager").Add<C_Manager>(m => { m.actionButton = actions; m.gunControls = gun; m.shootControls = shoot; m.punchControls = punch; });
         var aimButton = Obj("AimButton", controls.playerContols);
-        aimButton.Add<ButtonHandler>(b => b.Name = "Aim");
+        aimButton.Add<ButtonHandler>();
         var aim = aimButton.Add<AimControl>(a => { a.shootControls = shoot; a.combatControls = punch; });
         Obj("EquipButton", controls.playerContols).Add<EquipControl>(e => e.aimControl = aim);
 

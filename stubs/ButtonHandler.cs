@@ -6,7 +6,6 @@ namespace UnityStandardAssets.CrossPlatformInput
 {
     public class ButtonHandler : MonoBehaviour
     {
-        public string Name;
         public bool isDown;
 
         public void SetDownState() => isDown = true;

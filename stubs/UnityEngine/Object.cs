@@ -90,7 +90,6 @@ namespace UnityEngine
         public Transform transform { get; }
         public string tag { get; set; } = "Untagged";
         public bool activeSelf { get; internal set; } = true;
-        public GameObject gameObject => this;
 
         public GameObject(string name = "GameObject")
         {

@@ -25,7 +25,7 @@ namespace UnityEngine
         public static bool HasKey(string key) => ints.ContainsKey(key);
     }
 
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { None, Escape }
 
     public static class Input
     {
@@ -34,7 +34,7 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
     }
 
-    public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
 
     public static class Application
     {
@@ -69,7 +69,7 @@ namespace UnityEngine
         public static float volume = 1;
     }
 
-    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+    public enum FullScreenMovieControlMode { CancelOnInput }
 
     public static class Handheld
     {

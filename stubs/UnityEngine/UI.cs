@@ -1,22 +1,15 @@
 // Stand-in for Unity's UI components (not Unity's code): they hold what the game shows.
 namespace UnityEngine.UI
 {
-    public class Graphic : Behaviour
-    {
-        public Color color = Color.white;
-    }
-    public class Text : Graphic
+    public class Text : Behaviour
     {
         public string text = "";
     }
-    public class Image : Graphic
+    public class Image : Behaviour
     {
         public Sprite sprite;
     }
-    public class RawImage : Graphic
-    {
-        public Texture texture;
-    }
+    public class RawImage : Behaviour { }
     public class Button : Behaviour { }
 
     public class Slider : Behaviour

@@ -24,9 +24,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public float distance { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public Transform transform => collider.transform;
     }
 
     public static class Physics
@@ -79,7 +76,7 @@ namespace UnityEngine
                 float miss2 = toCenter.magnitude * toCenter.magnitude - along * along;
                 if (along < 0 || miss2 > c.radius * c.radius) continue;
                 float t = along - (float)Math.Sqrt(c.radius * c.radius - miss2);
-                if (t <= best) { best = t; hitInfo = new RaycastHit { collider = c, distance = t, point = origin + dir * t }; }
+                if (t <= best) { best = t; hitInfo = new RaycastHit { collider = c }; }
             }
             return hitInfo.collider != null;
         }
