@@ -105,7 +105,10 @@ public class EnemyTests
         Do("move Player -4 0 12", "wait 1.1");
         Assert.False(sight.playerInSight);
         sight.sightParam.tagsToDetect = new[] { "Player" };
-        Do("wait 1.1");
+        Host.Build(() => new GameObject("Wall").AddComponent<SphereCollider>().radius = 2);
+        Do("move Wall -4 1 20", "wait 1.1");
+        Assert.False(sight.playerInSight);
+        Do("move Wall 20 0 0", "wait 1.1");
         Assert.True(sight.playerInSight);
     }
 }
