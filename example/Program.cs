@@ -121,7 +121,7 @@ public static class Commands
             go.GetComponent<Text>() is Text t && t.enabled ? $"\"{t.text}\"" : null,
             go.GetComponent<Image>() is Image i ? $"[image {(i.enabled ? "on" + (i.sprite ? " " + i.sprite.name : "") : "off")}]" : null,
             go.GetComponent<RawImage>() is RawImage r ? $"[image {(r.enabled ? "on" : "off")}]" : null,
-            go.GetComponent<UnityEngine.UI.Slider>() is UnityEngine.UI.Slider s ? $"[value {s.value:0.#}]" : null,
+            go.GetComponent<Slider>() is Slider s ? $"[value {s.value:0.#}]" : null,
             go.GetComponent<vCharacter>() is vCharacter v ? $"[health {v.currentHealth:0.#}/{v.maxHealth:0.#}]" : null,
             go.GetComponent<FPSPlayer>() is FPSPlayer p ? $"[health {p.hitPoints:0.#}]" : null,
         };

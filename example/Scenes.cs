@@ -62,8 +62,7 @@ public static class Scenes
     static AudioSource Source(GameObject go, AudioClip clip, bool music = false) =>
         go.Add<AudioSource>(s => { s.clip = clip; s.loop = music; s.playOnAwake = music; });
 
-    static void MenuMusic() =>
-        Obj("MenuMusic").Add<SoundAudioSourcePlayer>().gameObject.Add<AudioSource>(s => { s.clip = Clip("menu_music", 90); s.loop = s.playOnAwake = true; });
+    static void MenuMusic() => Source(Obj("MenuMusic").Add<SoundAudioSourcePlayer>().gameObject, Clip("menu_music", 90), true);
 
     // ---- 0: splash ----
 

@@ -60,12 +60,11 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        RuntimeAnimatorController controller;
         readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
         readonly Dictionary<int, (AnimatorState state, float time)> layers = new Dictionary<int, (AnimatorState, float)>();
         readonly Dictionary<AnimatorState, StateMachineBehaviour[]> instances = new Dictionary<AnimatorState, StateMachineBehaviour[]>();
 
-        public RuntimeAnimatorController runtimeAnimatorController { get => controller; set => controller = value; }
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
         /// <summary>FNV-1a over the characters: the same id for the same name in every run.</summary>
         public static int StringToHash(string name)
@@ -87,7 +86,7 @@ namespace UnityEngine
 
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer)
         {
-            var state = controller?.states.FirstOrDefault(s => s.layer == layer && s.name == stateName);
+            var state = runtimeAnimatorController?.states.FirstOrDefault(s => s.layer == layer && s.name == stateName);
             if (state == null) Debug.LogError($"Animator.CrossFade: State could not be found: {stateName}");
             else Begin(state);
         }
@@ -99,7 +98,7 @@ namespace UnityEngine
 
         bool Enter(int parameter)
         {
-            var state = controller?.states.FirstOrDefault(s => s.parameter != null && StringToHash(s.parameter) == parameter);
+            var state = runtimeAnimatorController?.states.FirstOrDefault(s => s.parameter != null && StringToHash(s.parameter) == parameter);
             if (state == null || (layers.TryGetValue(state.layer, out var current) && current.state == state)) return false;
             Begin(state);
             return true;
