@@ -364,6 +364,7 @@ public static class Scenes
                 e._animInfo = Asset<Enemy_Animations_Info>("BruteAnimations", i => i.animationInfo = new[] { new AnimInfo() });
                 e._speeds = k.speeds; e._sounds = sounds; e._roar = shout; e._bloodParticles = k.bloodSet;
                 e.damageColliders = limbs; e.Damage = damage; e.actionPointTransform = point.transform; e.killReward = k.reward;
+                e.distanceTOPerformAction = 1;
             });
         else
             enemy.Add<EnemyController>(e =>
@@ -379,7 +380,12 @@ public static class Scenes
     static void ScriptedDino(Kit k, GameObject level, ControlsManager controls)
     {
         var dino = Obj("ScriptedDino", level, false, at: new Vector3(12, 0, 25));
-        dino.Add<Animator>(a => a.runtimeAnimatorController = new RuntimeAnimatorController());
+        var states = new RuntimeAnimatorController();
+        states.states.Add(new AnimatorState { name = "Intro", entry = true, length = 3, events = new[] { (2.9f, "IntroPlayed") } });
+        states.states.Add(new AnimatorState { name = "Attack", parameter = "Attack", length = 2 });
+        states.states.Add(new AnimatorState { name = "Outro", parameter = "Outro", length = 3 });
+        states.states.Add(new AnimatorState { name = "Death", parameter = "Die", length = 2 });
+        dino.Add<Animator>(a => a.runtimeAnimatorController = states);
         Source(dino, null);
         dino.Add<NavMeshAgent>(a => a.speed = 4);
         dino.Add<NewEnemyController>(d =>

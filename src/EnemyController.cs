@@ -510,7 +510,7 @@ public class EnemyController : vCharacter
     /// <summary>
     /// The cooldown ticks on every call, whether or not the player is in range, so canShoot may
     /// already be true when the player steps in. With delayBetweenAttacks 2 at 60 fps, it takes
-    /// about 120 calls. canShoot then stays true until Attack clears it.
+    /// about 120 calls. canShoot then stays true until Attack clears it and restarts the cooldown.
     /// </summary>
     bool CheckIfToAttack()
     {
@@ -578,6 +578,7 @@ public class EnemyController : vCharacter
             canShoot = false;
             OffHitBox();
             _currentAttackTime = delayInAttack;
+            _currentTime = delayBetweenAttacks;
         }
         // The animator is set up and triggered only on entering the attack state, so staying in
         // range does not retrigger it every frame. Switching to follow, idle or getHit lets the

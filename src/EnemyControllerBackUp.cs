@@ -186,7 +186,7 @@ public class EnemyControllerBackUp : vCharacter
                 {
                     if (!CheckIfToAttack())
                     {
-                        if (Mathf.Abs(transform.position.magnitude - playerTransform.position.magnitude) < distanceTOPerformAction)
+                        if (Vector3.Distance(transform.position, playerTransform.position) < distanceTOPerformAction)
                         {
                             StayIdle();
                         }
@@ -298,6 +298,7 @@ public class EnemyControllerBackUp : vCharacter
 
     void ActiveDeathParticle()
     {
+        Instantiate(_bloodParticles.deathParticle, transform.position, transform.rotation);
     }
 
     void DestroyEnemy()
@@ -458,7 +459,7 @@ public class EnemyControllerBackUp : vCharacter
         }
 
         // canShoot stays true until Attack has run for delayInAttack seconds.
-        canAttack = Mathf.Abs(transform.position.magnitude - playerTransform.position.magnitude) < distanceTOAttack;
+        canAttack = Vector3.Distance(transform.position, playerTransform.position) < distanceTOAttack;
         return (canAttack && canShoot) ? true : false;
     }
 

@@ -66,8 +66,8 @@ public class Enemy_Sounds : ScriptableObject
     }
 
     /// <summary>
-    /// Skips null clips, then starts playback only when the source is idle. A sound already playing
-    /// is not cut off by a new request.
+    /// Skips null clips, then starts playback only when the source is idle. Assigning a different
+    /// clip stops the one playing, so only a request for the same clip leaves it playing.
     /// </summary>
     void Play( AudioSource source, AudioClip soundClip, bool isLooped = false)
     {

@@ -24,6 +24,7 @@ public class NewEnemyController : MonoBehaviour {
     public float delayTimeOutro = 15;
     public float delayTimeDeath = 5;
     public float delayTimeToSendDamage = 1;
+    public float damage = 30;
 
     NavMeshAgent agent;
 
@@ -105,9 +106,8 @@ public class NewEnemyController : MonoBehaviour {
 
     void SendDamageMessage() {
 
-        // Reaches this object and its parents; with default options Unity logs an error if none
-        // has TakeDamage.
-        SendMessageUpwards("TakeDamage");
+        // The damage goes straight to the FPS player, as the enemies' hitboxes send it.
+        player.GetComponent<FPSPlayer>().ApplyDamage(damage, null, false);
     }
 
     void IntroPlayed() {

@@ -32,6 +32,15 @@ public class EnemyTests
         Do("wait 4.2");
         Assert.False(z || marker);
         Assert.Equal(2, ObjectivesManager.objectiveCounter);
+        Assert.All(new[] { "roar", "attack", "hit", "death" }, s => Assert.True(Logged("Sound: zombie_" + s)));
+    }
+
+    [Fact]
+    public void ZombiesKeepStrikingOnTheirCooldownUntilThePlayerDies()
+    {
+        WaveOne(1);
+        Do("move Player 0 0 12");
+        Assert.True(Until(() => Logged("Player died"), 30));
     }
 
     [Fact]
@@ -43,18 +52,20 @@ public class EnemyTests
         Assert.True(Until(() => b.enemyState == EnemyState.eat));
         Do("move Player 4 0 20");
         Assert.True(Until(() => b.Roared));
-        Assert.True(Until(() => b.enemyState == EnemyState.idle));
-        Do("move Player 4 0 24");
-        Assert.True(Until(() => b.enemyState == EnemyState.attack) && Until(() => Get<FPSPlayer>("Player").hitPoints < 100, 2));
+        Do("move Player -14 0 34");
+        Assert.True(Until(() => b.enemyState == EnemyState.attack) && Vector3.Distance(b.transform.position, Get("Player").transform.position) < 2);
+        Assert.True(Until(() => Get<FPSPlayer>("Player").hitPoints < 100, 2));
         var boxes = new[] { b.damageColliders.rightHand, b.damageColliders.leftHand, b.damageColliders.rightLeg, b.damageColliders.leftLeg };
         b.OffHitBox();
         Assert.DoesNotContain(boxes, box => box.hitBox.enabled);
         b.OnHitBox();
         Assert.All(boxes, box => Assert.True(box.hitBox.enabled));
+        var at = b.transform.position;
         Do("hit Zombie31 100", "hit Brute32 100");
         Assert.Equal((EnemyState.dead, 7), (b.enemyState, ObjectivesManager.objectiveCounter));
         Do("wait 2.4");
         Assert.False(b);
+        Assert.Contains(Host.Live(), g => g.name == "BloodPool" && g.transform.position.Equals(at));
     }
 
     [Fact]
@@ -65,10 +76,13 @@ public class EnemyTests
         var dino = Get("ScriptedDino");
         Do("wait 0.1");
         Assert.True(Logged("Sound: dino_intro"));
-        Do("wait 5");
+        var toPlayer = Get("Player").transform.position - dino.transform.position;
+        Do("wait 3");
+        Assert.True(Vector3.Angle(dino.transform.forward, toPlayer) < 1);
+        Do("wait 2");
         Assert.True(dino.GetComponent<Animator>().GetBool("Attack") && Logged("Sound: dino_attack"));
         Do("wait 1");
-        Assert.True(Logged("SendMessage TakeDamage"));
+        Assert.True(Get<FPSPlayer>("Player").hitPoints < 100);
         Do("wait 15");
         float x = dino.transform.position.x;
         Do("wait 1");

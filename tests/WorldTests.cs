@@ -58,7 +58,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void EnemySoundsDoNotCutAPlayingClip()
+    public void EnemySoundsCutADifferentClipButNotTheSameOne()
     {
         Level(1);
         var source = Get("SoundManager").GetComponent<AudioSource>();
@@ -68,10 +68,9 @@ public class WorldTests
         sounds.Play_Attack(source);
         sounds.Play_getHit(source);
         sounds.Play_Eat(source);
-        Assert.True(Logged("Sound: swing") && !Logged("grunt"));
-        Do("wait 1.1");
         sounds.Play_getHit(source);
-        Assert.True(Logged("Sound: grunt"));
+        Assert.True(Logged("Sound: swing") && source.isPlaying);
+        Assert.Single(Host.Lines, l => l == "Sound: grunt");
     }
 
     [Fact]

@@ -23,6 +23,8 @@ namespace UnityEngine
         public int layer;
         public float length = 1;
         public string parameter;
+        /// <summary>The controller's entry state: it plays when the animator starts.</summary>
+        public bool entry;
         public StateMachineBehaviour[] behaviours = new StateMachineBehaviour[0];
         /// <summary>Animation events: the function sent to the animator's object once the state's time passes each mark.</summary>
         public (float time, string function)[] events = new (float, string)[0];
@@ -96,6 +98,12 @@ namespace UnityEngine
                 ? new AnimatorStateInfo { fullName = current.state.name, normalizedTime = current.time / current.state.length }
                 : default;
 
+        void Start()
+        {
+            var entry = runtimeAnimatorController?.states.FirstOrDefault(s => s.entry);
+            if (entry != null) Begin(entry);
+        }
+
         bool Enter(int parameter)
         {
             var state = runtimeAnimatorController?.states.FirstOrDefault(s => s.parameter != null && StringToHash(s.parameter) == parameter);
@@ -138,7 +146,9 @@ namespace UnityEngine
     /// <summary>Logs each clip it plays; a clip plays for its length (in real time, as audio ignores timeScale).</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
+        AudioClip assigned;
+        /// <summary>Assigning a different clip stops the one playing.</summary>
+        public AudioClip clip { get => assigned; set { if (value != assigned) Stop(); assigned = value; } }
         public bool loop, playOnAwake;
         public float volume = 1, pitch = 1;
         AudioClip playing;
