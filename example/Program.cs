@@ -124,6 +124,7 @@ public static class Commands
             go.GetComponent<Slider>() is Slider s ? $"[value {s.value:0.#}]" : null,
             go.GetComponent<vCharacter>() is vCharacter v ? $"[health {v.currentHealth:0.#}/{v.maxHealth:0.#}]" : null,
             go.GetComponent<FPSPlayer>() is FPSPlayer p ? $"[health {p.hitPoints:0.#}]" : null,
+            go.GetComponent<UnityEngine.AI.NavMeshAgent>() ? $"[at {go.transform.position} facing {go.transform.forward}]" : null,
         };
         Console.WriteLine(new string(' ', 2 * depth) + go.name + " " + string.Join(" ", parts.Where(x => x != null)));
         foreach (Transform child in go.transform)

@@ -340,12 +340,12 @@ public class MainMenuManager : MonoBehaviour
 
 	public void Continue ()
 	{
-		// Resumes at the level after the last completed one, e.g. 3 completed gives level 4; at 10
-		// it replays level 10, and above 10 it leaves selectedLevel unchanged.
-		if (PlayerPrefs.GetInt ("CompletedLevels") <10) {
+		// Resumes at the level after the last completed one, e.g. 3 completed gives level 4; at 5,
+		// the last level, it replays level 5, and above 5 it leaves selectedLevel unchanged.
+		if (PlayerPrefs.GetInt ("CompletedLevels") <5) {
 
 			GameConstants.selectedLevel = PlayerPrefs.GetInt ("CompletedLevels") + 1;
-		} else if (PlayerPrefs.GetInt ("CompletedLevels") == 10) {
+		} else if (PlayerPrefs.GetInt ("CompletedLevels") == 5) {
 			GameConstants.selectedLevel = PlayerPrefs.GetInt ("CompletedLevels");
 		}
 		if (AdsManager.Instance) {

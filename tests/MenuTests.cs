@@ -8,15 +8,10 @@ public class MenuTests
     [Fact]
     public void SplashPlaysTheMovieThenOpensTheMainMenu()
     {
-        Host.Reset();
-        Scenes.Register();
-        Host.LoadScene("0");
-        Assert.True(Host.Frame());
+        Commands.Start("0");
         Assert.Equal(CurrentScreen.Splash, AdsManager.Instance.screen);
         Assert.True(Logged("Movie: splash.mp4"));
-        Host.Frame();
-        Assert.Equal(2, Scene);
-        Assert.Equal(CurrentScreen.MainMenu, AdsManager.Instance.screen);
+        Assert.True(Until(() => AdsManager.Instance.screen == CurrentScreen.MainMenu) && Scene == 2);
     }
 
     [Fact]
@@ -110,32 +105,31 @@ public class MenuTests
     {
         Start("2");
         Do("click MainMenuManager NewGame");
-        Assert.Equal((4, 1), (Scene, GameConstants.selectedLevel));
-        Assert.True(On("Level1"));
+        Assert.True(Until(() => On("Level1")));
         PlayerPrefs.SetInt("CompletedLevels", 3);
         Do("load 2", "click MainMenuManager Continue");
-        Assert.Equal(4, Scene);
-        Assert.True(On("Level4"));
+        Assert.True(Until(() => On("Level4")));
         PlayerPrefs.SetInt("StoryStarted", 1);
-        Do("load 2", "click MainMenuManager NewGame");
+        Do("load 2", "click MainMenuManager NewGame", "wait 6");
         Assert.Equal(2, Scene);
         Do("click MainMenuManager AcceptNewGameWarning");
-        Assert.Equal((4, 1, 0, 0), (Scene, GameConstants.selectedLevel, PlayerPrefs.GetInt("CompletedLevels"), PlayerPrefs.GetInt("StoryStarted")));
+        Assert.True(Until(() => On("Level1")));
+        Assert.Equal((0, 0), (PlayerPrefs.GetInt("CompletedLevels"), PlayerPrefs.GetInt("StoryStarted")));
     }
 
     [Fact]
-    public void ContinueReplaysTenAndKeepsTheLevelAboveTen()
+    public void ContinueReplaysTheLastLevelAndKeepsALevelAboveIt()
     {
         Start("2");
-        GameConstants.selectedLevel = 7;
-        PlayerPrefs.SetInt("CompletedLevels", 10);
+        PlayerPrefs.SetInt("CompletedLevels", 5);
         Do("click MainMenuManager Continue");
-        Assert.Equal(10, GameConstants.selectedLevel);
+        Assert.True(Until(() => On("Level5")));
+        Assert.False(Logged("ERROR"));
         Start("2");
-        GameConstants.selectedLevel = 7;
-        PlayerPrefs.SetInt("CompletedLevels", 11);
+        GameConstants.selectedLevel = 3;
+        PlayerPrefs.SetInt("CompletedLevels", 6);
         Do("click MainMenuManager Continue");
-        Assert.Equal(7, GameConstants.selectedLevel);
+        Assert.Equal(3, GameConstants.selectedLevel);
     }
 
     [Fact]
@@ -167,11 +161,11 @@ public class MenuTests
         Do("click LevelSelectionManager LevelSelected 3", "click LevelSelectionManager LevelSelected 2");
         Assert.True(On("Play2") && !On("Play3"));
         Do("click LevelSelectionManager LoadGamePlay");
-        Assert.Equal((4, 2), (Scene, GameConstants.selectedLevel));
+        Assert.True(Until(() => On("Level2")));
         Do("load 3", "key Escape");
-        Assert.Equal(2, Scene);
+        Assert.True(Until(() => Scene == 2));
         Do("load 3", "click LevelSelectionManager BackToMainMenu");
-        Assert.Equal(2, Scene);
+        Assert.True(Until(() => Scene == 2));
         PlayerPrefs.SetInt("CompletedLevels", 5);
         Do("load 3");
         Assert.Equal(new[] { true, true, true, true, true }, new[] { 1, 2, 3, 4, 5 }.Select(i => On("Unlocked" + i)));
@@ -183,7 +177,8 @@ public class MenuTests
         Start("2");
         Do("click MainMenuManager Chapters");
         Assert.Single(Host.Live(), g => g.name == "MenuMusic");
-        Get<LevelSelectionManager>("LevelSelectionManager").loadingImage.SetActive(true);
+        int from = Host.Lines.Count;
+        Do("click LevelSelectionManager LoadGamePlay");
         var sprite = Get<UnityEngine.UI.Image>("LoadingDino").sprite;
         Do("wait 0.5");
         Assert.NotEqual(sprite, Get<UnityEngine.UI.Image>("LoadingDino").sprite);
@@ -193,17 +188,19 @@ public class MenuTests
         Assert.True(On("LoadingText"));
         Do("wait 3");
         Assert.True(Logged("Sound: dino_roar"));
-        Do("wait 3");
-        Assert.InRange(Get<UnityEngine.UI.Slider>("LoadingImage").value, 90, 100);
+        Do("wait 1");
+        Assert.InRange(Get<UnityEngine.UI.Slider>("LoadingImage").value, 85, 100);
         Assert.False(On("MenuMusic"));
+        Assert.Single(Host.Lines.Skip(from), l => l == "Sound stopped: menu_music");
+        Assert.True(Until(() => Scene == 4, 1));
     }
 
     [Fact]
     public void MenuMusicRemovesItselfInTheGameplayScene()
     {
         Start("2");
-        Do("click MainMenuManager NewGame", "wait 1");
-        Assert.True(On("MenuMusic"));
+        Do("click MainMenuManager NewGame");
+        Assert.True(Until(() => Scene == 4) && On("MenuMusic"));
         Do("wait 3");
         Assert.False(On("MenuMusic"));
     }

@@ -7,7 +7,12 @@ using Xunit;
 /// <summary>Runs the example's scenes and commands as a player would.</summary>
 static class Play
 {
-    public static void Start(string scene) => Commands.Start(scene);
+    /// <summary>A fresh start at that scene; from the splash, on to the main menu.</summary>
+    public static void Start(string scene)
+    {
+        Commands.Start(scene);
+        if (scene == "0") Until(() => Scene == 2);
+    }
     public static void Do(params string[] commands) { foreach (var c in commands) Commands.Execute(c); }
     public static GameObject Get(string name) => Host.Find(name);
     public static T Get<T>(string name) => Host.Find(name).GetComponent<T>();

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (not Unity's code): animator parameters and timed states, and
-// audio sources that log what they play and play for the clip's length.
+// audio sources that log what they play (and music cut off with its object) and play for the
+// clip's length.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -167,7 +168,11 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip oneShot) { if (oneShot) Host.Log("Sound: " + oneShot.name); }
 
         void OnEnable() { if (playOnAwake) Play(); }
-        void OnDisable() => Stop();
+        void OnDisable()
+        {
+            if (isPlaying && loop) Host.Log("Sound stopped: " + playing.name);
+            Stop();
+        }
         internal override void EngineTick() => played += Host.FrameLength;
     }
 }

@@ -14,6 +14,8 @@ namespace UnityEngine
         public const float FrameLength = 1f / 30f;
         /// <summary>Timers due within this much of now are due: summed frame lengths drift in float.</summary>
         internal const float Epsilon = 1e-3f;
+        /// <summary>An asynchronous scene load completes after this many seconds of frames, whatever the time scale.</summary>
+        public const float AsyncLoadSeconds = 5;
 
         internal class Invocation { public MonoBehaviour owner; public string method; public float due, rate; }
 
@@ -26,6 +28,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static bool building;
         static int? pendingScene;
+        static float loadIn;
         static Dictionary<FieldInfo, object> initial;
 
         /// <summary>Everything the game logged, in order: Debug output, sounds, scene loads, URLs.</summary>
@@ -50,15 +53,16 @@ namespace UnityEngine
         internal static int Resolve(string nameOrIndex) => scenes.Where(s => s.Value.name == nameOrIndex || s.Key.ToString() == nameOrIndex)
             .Select(s => s.Key).DefaultIfEmpty(-1).First();
 
-        internal static void RequestLoad(string nameOrIndex)
+        internal static void RequestLoad(string nameOrIndex, float after = 0)
         {
             int index = Resolve(nameOrIndex);
             if (index < 0) Debug.LogError($"Scene '{nameOrIndex}' couldn't be loaded because it has not been added to the build settings.");
-            else pendingScene = index;
+            else (pendingScene, loadIn) = (index, after);
         }
 
         static void Load(int index)
         {
+            pendingScene = null;
             foreach (var go in Live().Where(g => g.transform.parent == null && !g.keptOnLoad).ToList()) DestroyNow(go);
             ActiveScene = new Scene { name = scenes[index].name, buildIndex = index };
             Log($"Scene loaded: {index} {scenes[index].name}");
@@ -117,8 +121,8 @@ namespace UnityEngine
             destroyQueue.Clear();
             Input.keys.Clear();
             Input.touchCount = 0;
-            if (!(pendingScene is int next)) return false;
-            pendingScene = null;
+            loadIn -= FrameLength;
+            if (!(pendingScene is int next) || loadIn > Epsilon) return false;
             Load(next);
             return true;
         }

@@ -108,6 +108,7 @@ namespace UnityEngine.SceneManagement
         /// <summary>The load happens at the end of this frame.</summary>
         public static void LoadScene(int sceneBuildIndex) => Host.RequestLoad(sceneBuildIndex.ToString());
         public static void LoadScene(string sceneName) => Host.RequestLoad(sceneName);
-        public static void LoadSceneAsync(int sceneBuildIndex) => LoadScene(sceneBuildIndex);
+        /// <summary>The current scene runs on while the load takes Host.AsyncLoadSeconds.</summary>
+        public static void LoadSceneAsync(int sceneBuildIndex) => Host.RequestLoad(sceneBuildIndex.ToString(), Host.AsyncLoadSeconds);
     }
 }
