@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (not Unity's code): a plain world for the game's scripts.
-// Colliders are spheres, agents walk straight, animators keep parameters and timed states,
-// audio sources log what they play, and the main camera sees a cone in front of it.
+// Colliders are spheres, agents walk straight, and the main camera sees a cone in front of it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
