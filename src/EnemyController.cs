@@ -461,6 +461,7 @@ public class EnemyController : vCharacter
         else if (!Roared)
         {
             enemySight.playerInSight = true;
+            enemyAnim.SetBool(_hashIds.IsEating, false);
             Invoke("MakeShouted", 1f);
         }
     }

@@ -396,6 +396,7 @@ public class EnemyControllerBackUp : vCharacter
         else if ( !Roared)
         {
             enemySight.playerInSight = true;
+            enemyAnim.SetBool(_hashIds.IsEating, false);
             // This branch repeats each frame until Roared is set; every extra invoke only sets the
             // same flag again.
             Invoke("MakeShouted", 1f);

@@ -53,6 +53,7 @@ public class Level_Manager : MonoBehaviour
     [Header("Canvas Hitpoint Prefab")]
     public GameObject hitpoint_Canvas;
     private GameObject _hitpoint_Canvas;
+    private Coroutine bannersCoroutine;
     [HideInInspector]
     public bool UI_updated;
     public UI_Banner ObjBanner;
@@ -218,12 +219,12 @@ public class Level_Manager : MonoBehaviour
         {
             UI_updated = false;
         }
-        StopCoroutine("Show_UI_Banners_Co");
+        if (bannersCoroutine != null) StopCoroutine(bannersCoroutine);
         // Both banners are hidden first so no text from an earlier call stays on screen.
         ObjBanner.banner.SetActive(false);
         TutorialBanner.banner.SetActive(false);
         // Passes a 3 s delay, so the gap before the tutorial is 3 s and before the message 2 s.
-        StartCoroutine(Show_UI_Banners_Co(obj, tutorial, message: message, delay: 3f));
+        bannersCoroutine = StartCoroutine(Show_UI_Banners_Co(obj, tutorial, message: message, delay: 3f));
     }
 
     /// <summary>

@@ -122,9 +122,10 @@ public class NewEnemyController : MonoBehaviour {
             anim.SetTrigger("Die");
             ActiveDeathParticle();
             PlaySound(audioClips.deathAudioClip);
-            // Only the pending attack is cancelled; other invokes still fire, and Outro checks
-            // isDead itself.
+            // The pending attack and its damage are cancelled; other invokes still fire, and Outro
+            // checks isDead itself.
             CancelInvoke("Attack");
+            CancelInvoke("SendDamageMessage");
             Invoke ("DestroyEnemy", delayTimeDeath);
         }
     }

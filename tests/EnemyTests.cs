@@ -13,11 +13,13 @@ public class EnemyTests
         var z = Get<EnemyController>("Zombie11");
         var marker = Host.Live().Select(g => g.GetComponent<DamageGUI>()).First(m => m && m.Enemy == z.gameObject);
         Assert.Equal(EnemyState.walk, z.enemyState);
-        Assert.True(Until(() => z.enemyState == EnemyState.eat) && Until(() => Logged("zombie_eat")));
+        var z2 = Get<EnemyController>("Zombie12");
+        Assert.True(Until(() => z.enemyState == EnemyState.eat) && Until(() => Logged("zombie_eat")) && z2.enemyState == EnemyState.eat);
         Do("move Player -14 0 14");
         Assert.True(Until(() => z.enemyState == EnemyState.shout));
         Assert.True(Until(() => Get<EnemySight>("Zombie12").playerInSight) && Until(() => z.Roared));
         Assert.True(Until(() => z.enemyState == EnemyState.follow));
+        Assert.True(Until(() => z2.Roared) && !z2.GetComponent<Animator>().GetBool("IsEating"));
         Assert.True(Until(() => z.enemyState == EnemyState.attack) && Until(() => Get<FPSPlayer>("Player").hitPoints < 100, 1));
         Assert.InRange(marker.bearing, 20, 50);
         Do("move Player -14 0 0", "hit Zombie11 75");
@@ -66,6 +68,18 @@ public class EnemyTests
         Do("wait 2.4");
         Assert.False(b);
         Assert.Contains(Host.Live(), g => g.name == "BloodPool" && g.transform.position.Equals(at));
+    }
+
+    [Fact]
+    public void BackUpEnemyAlertedAfterTheShoutStopsEating()
+    {
+        Level(1);
+        Step(6);
+        var b = Get<EnemyControllerBackUp>("Brute32");
+        Assert.True(Until(() => b.enemyState == EnemyState.eat));
+        Do("move Player -12 0 20");
+        Assert.True(Until(() => Get<EnemyController>("Zombie31").enemyState == EnemyState.shout) && !b.Roared);
+        Assert.True(Until(() => b.Roared) && !b.GetComponent<Animator>().GetBool("IsEating"));
     }
 
     [Fact]

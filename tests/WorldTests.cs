@@ -138,6 +138,8 @@ public class WorldTests
         Assert.True(On("ObjectiveBanner") && !On("PlayerUI") && Text("ObjectiveBannerText").Length < 13);
         Do("wait 1.2");
         Assert.Equal("Find the exit", Text("ObjectiveBannerText"));
+        Do("click Level_Manager ShowUI_Banners Find the exit", "wait 0.3", "click Level_Manager ShowUI_Banners Find the key", "wait 1.3");
+        Assert.Equal("Find the key", Text("ObjectiveBannerText"));
         Get<Level_Manager>("Level_Manager").ShowUI_Banners("Go", "Jump", "Run");
         Do("wait 3.3");
         Assert.True(On("TutorialBanner") && On("PlayerUI") && !On("ObjectiveBanner"));

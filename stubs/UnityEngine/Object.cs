@@ -210,6 +210,7 @@ namespace UnityEngine
             return c;
         }
         public void StopCoroutine(string methodName) => Host.coroutines.RemoveAll(c => c.owner == this && c.method == methodName);
+        public void StopCoroutine(Coroutine routine) => Host.coroutines.Remove(routine);
     }
 
     public class YieldInstruction { }
