@@ -194,22 +194,20 @@ namespace UnityEngine
         public void CancelInvoke() => Host.invokes.RemoveAll(i => i.owner == this);
         public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
 
-        public Coroutine StartCoroutine(IEnumerator routine) => StartCoroutine(routine, null);
         public Coroutine StartCoroutine(string methodName) =>
-            StartCoroutine((IEnumerator)Host.Method(GetType(), methodName, 0)?.Invoke(this, null), methodName);
-        Coroutine StartCoroutine(IEnumerator routine, string methodName)
+            StartCoroutine((IEnumerator)Host.Method(GetType(), methodName, 0)?.Invoke(this, null));
+        public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (!gameObject.activeInHierarchy)
             {
                 Debug.LogError($"Coroutine couldn't be started because the game object '{name}' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = this, routine = routine, method = methodName };
+            var c = new Coroutine { owner = this, routine = routine };
             Host.coroutines.Add(c);
             c.Step();
             return c;
         }
-        public void StopCoroutine(string methodName) => Host.coroutines.RemoveAll(c => c.owner == this && c.method == methodName);
         public void StopCoroutine(Coroutine routine) => Host.coroutines.Remove(routine);
     }
 
@@ -225,7 +223,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string method;
         internal bool done;
         int resumeFrame;
         float resumeTime;
