@@ -415,7 +415,6 @@ public static class Scenes
         var hitpoint = Host.Prefab(Obj("HitPointCanvas"));
         hitpoint.Add<HitPointText>();
         Label("DamageText", hitpoint);
-        Banner objective = MakeBanner("ObjectiveBanner"), tutorial = MakeBanner("TutorialBanner");
         Obj("Level_Manager").Add<Level_Manager>(m =>
         {
             m.player = player;
@@ -431,8 +430,8 @@ public static class Scenes
                 light_setting = new Level_Manager.LightSettings { SkyColor = Color.white, Skybox = new Material { name = "sky" }, DirectionalLight = Obj("Sun" + i).Add<Light>() }
             }).ToArray();
             m.hitpoint_Canvas = hitpoint;
-            m.ObjBanner = new Level_Manager.UI_Banner { banner = objective.banner, msg = objective.msg };
-            m.TutorialBanner = new Level_Manager.UI_Banner { banner = tutorial.banner, msg = tutorial.msg };
+            m.ObjBanner = MakeBanner("ObjectiveBanner");
+            m.TutorialBanner = MakeBanner("TutorialBanner");
             m.FadeImg = Obj("FadeImage", active: false);
         });
         var health = Obj("HealthItem", at: new Vector3(0, 0, 6));
@@ -440,10 +439,9 @@ public static class Scenes
         health.Add<vHealthItem>(h => h.value = 25);
     }
 
-    class Banner { public GameObject banner; public Text msg; }
-    static Banner MakeBanner(string name)
+    static Level_Manager.UI_Banner MakeBanner(string name)
     {
         var banner = Obj(name, active: false);
-        return new Banner { banner = banner, msg = Label(name + "Text", banner) };
+        return new Level_Manager.UI_Banner { banner = banner, msg = Label(name + "Text", banner) };
     }
 }
