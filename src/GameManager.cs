@@ -21,8 +21,8 @@ public class GameManager : MonoBehaviour
 
 	public void Pause ()
 	{
-		// Time.timeScale 0 halts scaled time; every exit path below sets it back to 1 before
-		// loading a scene.
+		// Time.timeScale 0 halts scaled time; the paths below set it back to 1 before loading a
+		// scene, and for the main menu its Start does.
 		Time.timeScale = 0;
 		soundManager.playButtonSound ();
 		soundManager.StopGamePlaySound ();
