@@ -11,7 +11,6 @@ public class AdsManager : MonoBehaviour
     public string moreAppsLink = "https://store.example/developer/apps";
     public string rateUsLink = "https://store.example/app/rate";
     public bool rewardedVideoReady, interstitialReady;
-    public int boundReward = -1;
 
     void Awake()
     {
@@ -28,8 +27,8 @@ public class AdsManager : MonoBehaviour
     public bool RewardedVideoAvaible(int id) => rewardedVideoReady;
     public bool InterstitialAvaible(int id) => interstitialReady;
     public void ShowRewardedVideo(int id) => Debug.Log("Ad: rewarded video " + id);
-    public void BindReward(int rewardType) => boundReward = rewardType;
-    public void UnBindReward(int rewardType) => boundReward = -1;
+    public void BindReward(int rewardType) { }
+    public void UnBindReward(int rewardType) { }
     public void OpenMoreAppsLink() => Application.OpenURL(moreAppsLink);
     public void OpenRateUsLink() => Application.OpenURL(rateUsLink);
 }
