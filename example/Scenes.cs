@@ -167,9 +167,9 @@ public static class Scenes
             s.gameSound = Obj("GameplayMusic", active: false);
             Source(s.gameSound, Clip("gameplay_music", 120), true);
             s.levelCompleteSound = Obj("LevelCompleteSound", active: false);
-            Source(s.levelCompleteSound, Clip("level_complete", 3), true).loop = false;
+            Source(s.levelCompleteSound, Clip("level_complete", 3)).playOnAwake = true;
             s.levelFailedSound = Obj("LevelFailedSound", active: false);
-            Source(s.levelFailedSound, Clip("level_failed", 3), true).loop = false;
+            Source(s.levelFailedSound, Clip("level_failed", 3)).playOnAwake = true;
             s.itemPickUpSound = Clip("item_pickup", 0.5f);
             s.buttonClick = Clip("button_click", 0.2f);
             s.audioListner = cam;
