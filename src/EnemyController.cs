@@ -385,6 +385,7 @@ public class EnemyController : vCharacter
     void FollowActionPoint()
     {
         nav.SetDestination(actionPointTransform.position);
+        nav.Resume();
 
         target = actionPointTransform.gameObject;
         nav.speed = _speeds.walk;
@@ -599,7 +600,7 @@ public class EnemyController : vCharacter
         }
 
         nav.speed = _speeds.attack;
-        // The agent stays stopped after an attack. FollowPlayer calls nav.Resume to move again.
+        // The agent stays stopped after an attack. FollowPlayer and FollowActionPoint call nav.Resume to move again.
         nav.isStopped = true;
 
         // Looking at a point at the enemy's own height turns it only around the vertical axis, so

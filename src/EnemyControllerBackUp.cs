@@ -330,6 +330,7 @@ public class EnemyControllerBackUp : vCharacter
     void FollowActionPoint()
     {
         nav.SetDestination(actionPointTransform.position);
+        nav.Resume();
         target = actionPointTransform.gameObject;
         nav.speed = _speeds.walk;
         enemyState = EnemyState.walk;
