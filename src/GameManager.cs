@@ -15,14 +15,15 @@ public class GameManager : MonoBehaviour
 
 	public void LoadMainMenuForPause ()
 	{
+		Time.timeScale = 1;
 		soundManager.playButtonSound ();
         SceneManager.LoadScene(2);
 	}
 
 	public void Pause ()
 	{
-		// Time.timeScale 0 halts scaled time; the paths below set it back to 1 before loading a
-		// scene, and for the main menu its Start does.
+		// Time.timeScale 0 halts scaled time; every exit path below sets it back to 1 before
+		// loading a scene.
 		Time.timeScale = 0;
 		soundManager.playButtonSound ();
 		soundManager.StopGamePlaySound ();
