@@ -66,18 +66,18 @@ public class Enemy_Sounds : ScriptableObject
     }
 
     /// <summary>
-    /// Skips null clips, then starts playback only when the source is idle. Assigning a different
-    /// clip stops the one playing, so only a request for the same clip leaves it playing.
+    /// Skips null clips. A different clip stops the one playing and starts with new volume, pitch
+    /// and loop; a request for the clip already playing leaves it playing.
     /// </summary>
     void Play( AudioSource source, AudioClip soundClip, bool isLooped = false)
     {
         if ( !soundClip) {
             return;
         }
-        source.clip = soundClip;
 
         if ( source.isPlaying && source.clip != soundClip) {
             source.Stop();
+            source.clip = soundClip;
 
             // Random.Range with floats includes both ends. A volume range of 0.8 to 1 gives any
             // value between them.
@@ -87,7 +87,7 @@ public class Enemy_Sounds : ScriptableObject
             source.Play();
         }
 
-        
+        source.clip = soundClip;
         // Volume, pitch and loop are re-rolled on every new start, so repeated sounds vary.
         if ( !source.isPlaying) {
             source.volume = UnityEngine.Random.Range( volume.minValue, volume.maxValue );
